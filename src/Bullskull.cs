@@ -35,7 +35,7 @@ namespace EscapeHellPrison2
         {
             get
             {
-                return new Circle(Position, Level.TileSize.X * 1.0f / 3.0f);
+                return new Circle(Position, Tile.Size.X * 1.0f / 3.0f);
             }
         }
 

@@ -43,7 +43,7 @@ namespace EscapeHellPrison2
 
                 // The timer counts real elapsed seconds, so the 5-second limit does not depend on
                 // frame rate.
-                if (timer >= timeOnScreen)
+                if (timer >= timeOnScreen && !IsExiting)
                 {
                     ScreenManager.AddScreen(new GameSplashScreen(), null);
                     // The drum is stopped at the handover so it does not carry into the next
@@ -51,7 +51,9 @@ namespace EscapeHellPrison2
                     AudioManager.StopSound("Drum");
                     ExitScreen();
                 }
-            AudioManager.PlaySound("Drum");
+            // Only before the handover, so the stop above holds.
+            if (!IsExiting)
+                AudioManager.PlaySound("Drum");
             base.Update(gameTime, otherScreenHasFocus, coveredByOtherScreen);
         }
 

@@ -373,6 +373,11 @@ namespace EscapeHellPrison2
                     }
                 }
             }
+            else
+            {
+                // Level.Draw shows a dead enemy until this runs out.
+                deathTime = Math.Max(0.0f, deathTime - elapsed);
+            }
         }
 
        

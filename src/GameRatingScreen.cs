@@ -44,7 +44,8 @@ namespace EscapeHellPrison2
             {
                 timer += (float)gameTime.ElapsedGameTime.TotalSeconds;
 
-                if (timer >= timeOnScreen)
+                // Hands over once; the timer keeps running through the fade-out.
+                if (timer >= timeOnScreen && !IsExiting)
                     {
                     ExitScreen();
                     ScreenManager.AddScreen(new CompanySplashScreen(), null);

@@ -135,15 +135,15 @@ namespace EscapeHellPrison2
         }
 
         // Level content.
-        public Level(ContentManager mycontent, Stream fileStream, int levelIndex, SpriteBatch spriteBatch, Game game)
+        public Level(ContentManager mycontent, Stream fileStream, int levelIndex, SpriteBatch spriteBatch, Game game, int difficulty = 0)
         {
             content = mycontent;
+            // Enemies read the difficulty while the map loads.
+            iDifficulty = difficulty;
             LevelspriteBatch = spriteBatch;
             // Every level gets the same two-minute limit; remaining time is turned into points at
             // the exit.
             timeRemaining = TimeSpan.FromMinutes(2.0);
-
-            LoadTiles(fileStream);
 
             // Load background layer textures for this level.
             backgroundlayers = new Layer[3];
@@ -199,6 +199,9 @@ namespace EscapeHellPrison2
                 }
             }
             catch { }
+
+            // The player's Reset reads the music level, so the map loads after the options.
+            LoadTiles(fileStream);
         }
 
         // Iterates over every tile in the structure file and loads its
@@ -622,7 +625,7 @@ namespace EscapeHellPrison2
         public void Update(GameTime gameTime, TouchCollection touchState, AccelerometerState accelState, DisplayOrientation orientation)
         {
             // Pause while the player is dead or time is expired.
-            if (!Player.IsAlive)
+            if (!Player.IsAlive || TimeRemaining == TimeSpan.Zero)
             {
                 // Still want to perform physics on the player.
                 Player.ApplyPhysics(gameTime);
@@ -641,10 +644,11 @@ namespace EscapeHellPrison2
                 timeRemaining -= TimeSpan.FromSeconds(seconds);
                 score += seconds * PointsPerSecond;
 
-                // The flag is set only once, the first time the score passes 1400.
+                // A life is earned only once, the first time the score passes 1400.
                 if (score > 1400 && lifeearned == false)
                 {
                     lifeearned = true;
+                    player.CurrentLife++;
                 }
 
             }

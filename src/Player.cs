@@ -1173,11 +1173,11 @@ namespace EscapeHellPrison2
         /// </param>
         public void OnKilled(Enemy killedBy)
         {
-            // Enemy kills play the falling track as music, and other deaths play the dying sound.
+            // Enemy kills play the dying sound, and other deaths (falls) play the falling track.
             if (killedBy != null)
-                AudioManager.PlayMusic("PlayerFalling", false);
-            else
                 AudioManager.PlaySound("man-dying");
+            else
+                AudioManager.PlayMusic("PlayerFalling", false);
             // A life is taken only on the first call while alive, so repeated kill calls in the
             // same death do not spend extra lives. The count never drops below 0.
             if (isAlive)
