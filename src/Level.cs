@@ -353,6 +353,10 @@ namespace EscapeHellPrison2
                 case 'F':
                     return LoadBasketTile(x, y);
 
+                //Spear
+                case 'P':
+                    return LoadSpearTile(x, y);
+
                 //Armour
                 case 'W':
                     return LoadArmourTile(x, y);

@@ -130,10 +130,16 @@ namespace EscapeHellPrison2.Tests
                 return new Level(content, stream, 0, game.ScreenManager.SpriteBatch, game, difficulty);
         }
 
-        public static void Update(Level level, int frames = 1)
+        /// <summary>Updates a level, drawing it too where the code under test advances in Draw.</summary>
+        public static void Update(Level level, int frames = 1, bool draw = false)
         {
             for (int i = 0; i < frames; i++)
-                level.Update(NextTime(), new TouchCollection(), new AccelerometerState(), DisplayOrientation.Default);
+            {
+                GameTime time = NextTime();
+                level.Update(time, new TouchCollection(), new AccelerometerState(), DisplayOrientation.Default);
+                if (draw)
+                    level.Draw(time);
+            }
         }
     }
 
