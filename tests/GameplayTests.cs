@@ -112,6 +112,32 @@ namespace EscapeHellPrison2.Tests
             });
         }
 
+        static Color[] HudLine(Game1 game, int line)
+        {
+            int spacing = game.ScreenManager.GetFont("Fonts\\GameInfoFont").LineSpacing;
+            var pixels = new Color[300 * spacing];
+            game.GraphicsDevice.GetBackBufferData(new Rectangle(0, 10 + line * spacing, 300, spacing), pixels, 0, pixels.Length);
+            return pixels;
+        }
+
+        [Fact]
+        public void HudShowsTheValuesAsTheyChange()
+        {
+            Run(game =>
+            {
+                GameplayScreen screen = StartPlaying(0);
+                Step(100);
+                Color[] stars = HudLine(game, 4), dragon = HudLine(game, 6);
+                Assert.Contains(Color.Yellow, stars);
+                screen.Level.Player.STAR = 12;
+                screen.Level.Player.HaveDragon = true;
+                screen.Level.dragon.Clear();
+                Step();
+                Assert.NotEqual(stars, HudLine(game, 4));
+                Assert.NotEqual(dragon, HudLine(game, 6));
+            });
+        }
+
         [Fact]
         public void PauseOpensTheInformationPagesAndResumeReturnsToTheLevel()
         {
