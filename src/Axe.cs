@@ -1,66 +1,21 @@
-using System;
 using Microsoft.Xna.Framework;
-using Microsoft.Xna.Framework.Graphics;
 
 namespace EscapeHellPrison2
 {
     /// <summary>
     /// An axe pick-up: adds 6 throwing axes to the player, as the star pick-up adds stars.
     /// </summary>
-    class Axe : GameScreen
+    class Axe : Collectible
     {
-        Texture2D texture;
-        Vector2 origin;
-        Vector2 basePosition;
-        float bounce;
-        Level level;
-
-        public readonly Color Color = Color.Yellow;
-
-        public Level Level
-        {
-            get { return level; }
-        }
-
-        public Vector2 Position
-        {
-            get { return basePosition + new Vector2(0.0f, bounce); }
-        }
-
-        public Circle BoundingCircle
-        {
-            get { return new Circle(Position, Tile.Width / 3.0f); }
-        }
-
         public Axe(Level level, Vector2 position)
+            : base(level, position, "Sprites/Objects/AxePickup")
         {
-            this.level = level;
-            basePosition = position;
-
-            LoadContent();
-        }
-
-        public override void LoadContent()
-        {
-            texture = Level.Content.Load<Texture2D>("Sprites/Objects/AxePickup");
-            origin = new Vector2(texture.Width / 2.0f, texture.Height / 2.0f);
-        }
-
-        public void Update(GameTime gameTime)
-        {
-            double t = gameTime.TotalGameTime.TotalSeconds * 3.0f + basePosition.X * -0.75f;
-            bounce = (float)Math.Sin(t) * 0.18f * texture.Height;
         }
 
         public void OnCollected(Player collectedBy)
         {
-            Armour.PlayCollectSound(level, "HitMetal");
+            PlayCollectSound("HitMetal");
             level.Player.AXE = level.Player.AXE + 6;
-        }
-
-        public void Draw(GameTime gameTime, SpriteBatch spriteBatch)
-        {
-            spriteBatch.Draw(texture, Position, null, Color, 0.0f, origin, 1.0f, SpriteEffects.None, 0.0f);
         }
     }
 }
