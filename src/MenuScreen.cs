@@ -29,11 +29,6 @@ namespace EscapeHellPrison2
             get { return menuEntries; }
         }
 
-        public int SelectedEntry
-        {
-            get { return selectedEntry; }
-        }
-
         protected FontPosition CurrentFontPosition { get; set; }
 
         public MenuScreen(string menuTitle)

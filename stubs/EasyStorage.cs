@@ -29,11 +29,9 @@ namespace EasyStorage
 
     public static class EasyStorageSettings
     {
-        public static Language[] SupportedLanguages { get; private set; }
-
+        // One folder serves every language, so there is nothing to set up.
         public static void SetSupportedLanguages(params Language[] languages)
         {
-            SupportedLanguages = languages;
         }
     }
 
