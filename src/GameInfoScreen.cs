@@ -118,6 +118,15 @@ namespace EscapeHellPrison2
         }
 
         /// <summary>
+        /// A cancel returns to the level just as Resume does.
+        /// </summary>
+        protected override void OnCancel(PlayerIndex playerIndex)
+        {
+            level.IsInfoScreen = false;
+            base.OnCancel(playerIndex);
+        }
+
+        /// <summary>
         /// The content manager is created only once, so repeated loads reuse it.
         /// </summary>
         public override void LoadContent()

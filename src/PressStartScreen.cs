@@ -61,6 +61,14 @@ namespace EscapeHellPrison2
 
             PromptMe();
         }
+
+        /// <summary>
+        /// Cancel does nothing here, so the screen keeps waiting for A.
+        /// </summary>
+        protected override void OnCancel(PlayerIndex playerIndex)
+        {
+        }
+
         /// <summary>
         /// NOT USED
         /// </summary>

@@ -164,6 +164,12 @@ namespace EscapeHellPrison2.Tests
                 Step(40);
                 Assert.Same(screen, Top<GameScreen>());
                 Assert.True(screen.Level.TimeRemaining < time);
+
+                Press(Pad.Start);
+                Press(Pad.B);
+                Assert.False(screen.Level.IsInfoScreen);
+                Step(40);
+                Assert.Same(screen, Top<GameScreen>());
             });
         }
 

@@ -44,6 +44,11 @@ namespace EscapeHellPrison2.Tests
         {
             Run(game =>
             {
+                Reset(new BackgroundScreen(), new PressStartScreen());
+                Step(40);
+                Press(Pad.B);
+                Step(40);
+                Assert.IsType<PressStartScreen>(Top<GameScreen>());
                 SelectSaveDevice();
                 Assert.True(Global.SaveDevice.IsReady);
                 Assert.IsType<MainMenuScreen>(Top<GameScreen>());
