@@ -59,7 +59,7 @@ namespace EasyStorage
             get
             {
                 return Environment.GetEnvironmentVariable("EASYSTORAGE_ROOT") ??
-                    Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "EasyStorage");
+                    Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "EasyStorage");
             }
         }
 
