@@ -109,16 +109,15 @@ namespace EscapeHellPrison2
         }
 
         /// <summary>
-        /// The level's info flag is cleared before the screen closes as logical gamer one's cancel.
+        /// Closes the screen as logical gamer one's cancel, which clears the level's info flag.
         /// </summary>
         void ResumeMenuEntrySelected(object sender, PlayerIndexEventArgs e)
         {
-            level.IsInfoScreen = false;
             OnCancel(LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One));
         }
 
         /// <summary>
-        /// A cancel returns to the level just as Resume does.
+        /// Clears the level's info flag before the screen closes, so the player shows again.
         /// </summary>
         protected override void OnCancel(PlayerIndex playerIndex)
         {

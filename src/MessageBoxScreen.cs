@@ -5,15 +5,14 @@ using Microsoft.Xna.Framework.Graphics;
 namespace EscapeHellPrison2
 {
     /// <summary>
-    /// A popup message over the darkened screens below it: select raises Accepted, cancel raises
-    /// Cancelled, and either closes the box.
+    /// A popup message over the darkened screens below it: select raises Accepted, and select or
+    /// cancel closes the box.
     /// </summary>
     class MessageBoxScreen : GameScreen
     {
         string message;
 
         public event EventHandler<PlayerIndexEventArgs> Accepted;
-        public event EventHandler<PlayerIndexEventArgs> Cancelled;
 
         public MessageBoxScreen(string message, string usageText)
         {
@@ -37,8 +36,6 @@ namespace EscapeHellPrison2
             }
             else if (input.IsMenuCancel(ControllingPlayer, out playerIndex))
             {
-                if (Cancelled != null)
-                    Cancelled(this, new PlayerIndexEventArgs(playerIndex));
                 ExitScreen();
             }
         }
