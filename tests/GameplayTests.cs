@@ -242,6 +242,23 @@ namespace EscapeHellPrison2.Tests
             });
         }
 
+        /// <summary>The middle row of what a draw puts on an empty picture.</summary>
+        static float DrawnMiddle(Game1 game, Action<Microsoft.Xna.Framework.Graphics.SpriteBatch> draw)
+        {
+            var target = new Microsoft.Xna.Framework.Graphics.RenderTarget2D(game.GraphicsDevice, 1280, 720);
+            game.GraphicsDevice.SetRenderTarget(target);
+            game.GraphicsDevice.Clear(Color.Transparent);
+            game.ScreenManager.SpriteBatch.Begin();
+            draw(game.ScreenManager.SpriteBatch);
+            game.ScreenManager.SpriteBatch.End();
+            game.GraphicsDevice.SetRenderTarget(null);
+            var pixels = new Color[1280 * 720];
+            target.GetData(pixels);
+            target.Dispose();
+            int[] rows = Enumerable.Range(0, pixels.Length).Where(i => pixels[i].A > 0).Select(i => i / 1280).ToArray();
+            return (rows.Min() + rows.Max() + 1) / 2.0f;
+        }
+
         [Fact]
         public void HazardsHurtAndKill()
         {
@@ -258,6 +275,9 @@ namespace EscapeHellPrison2.Tests
                 Assert.True(lava.Player.CurrentHealth < 100);
 
                 Level bull = LoadLevel("#..... #1.L.X ######");
+                Bullskull skull = Field<System.Collections.Generic.List<Bullskull>>(bull, "bullskull")[0];
+                skull.Update(new GameTime(TimeSpan.FromSeconds((Math.PI / 2 + skull.Position.X * 0.75) / 3), Frame));
+                Assert.Equal(skull.BoundingCircle.Center.Y, DrawnMiddle(game, spriteBatch => skull.Draw(null, spriteBatch)), 1f);
                 Update(bull, 5);
                 Stick(bull, 1, 0, 20);
                 Assert.False(bull.Player.IsAlive);
