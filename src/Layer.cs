@@ -54,10 +54,11 @@ namespace EscapeHellPrison2
             y = (y / segmentHeight - topSegment) * -segmentHeight;
 
             // Only the left segment and the one after it are drawn, one row high. The modulo
-            // repeats the three textures along the strip.
-            spriteBatch.Draw(Textures[leftSegment % Textures.Length],
+            // repeats the three textures along the strip; adding the length once keeps the index
+            // of a segment left of the origin from going negative.
+            spriteBatch.Draw(Textures[(leftSegment % Textures.Length + Textures.Length) % Textures.Length],
                              new Vector2(x, y), Color.White);
-            spriteBatch.Draw(Textures[rightSegment % Textures.Length],
+            spriteBatch.Draw(Textures[(rightSegment % Textures.Length + Textures.Length) % Textures.Length],
                              new Vector2(x + segmentWidth, y), Color.White);
         }
     }

@@ -61,6 +61,10 @@ namespace EscapeHellPrison2.Tests
                     Step();
                 Pad.Release();
                 Assert.True(Field<Vector2>(level, "cameraPosition").X > 0);
+                var spriteBatch = game.ScreenManager.SpriteBatch;
+                spriteBatch.Begin();
+                new Layer(level.Content, "Backgrounds/Layer0_0", 1).Draw(spriteBatch, new Vector2(-100, 0));
+                spriteBatch.End();
                 Assert.Equal(6, player.STAR);
                 Assert.Equal(6, player.AXE);
                 Step(10);
