@@ -117,8 +117,10 @@ namespace EscapeHellPrison2
                 // set references for your save device , though this is optional and your implementation
                 Global.SaveDevice = (SaveDevice)s;
 
-                // go to main menu after device selection
-                ScreenManager.AddScreen(new MainMenuScreen(), LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One));
+                // go to main menu after device selection, only while this screen is in front: a
+                // prompt forced again after a disconnect just selects the device
+                if (IsActive)
+                    ScreenManager.AddScreen(new MainMenuScreen(), LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One));
                                      
             };
             

@@ -52,6 +52,11 @@ namespace EscapeHellPrison2.Tests
                 SelectSaveDevice();
                 Assert.True(Global.SaveDevice.IsReady);
                 Assert.IsType<MainMenuScreen>(Top<GameScreen>());
+
+                // A forced prompt again, as after a disconnect, selects the device without a second menu.
+                Field<SaveDevice>(game.ScreenManager.GetScreens().OfType<PressStartScreen>().Single(), "saveDevice").PromptForDevice();
+                Step();
+                Assert.Single(game.ScreenManager.GetScreens().OfType<MainMenuScreen>());
             });
         }
 
