@@ -88,6 +88,11 @@ namespace EscapeHellPrison2
         const float EnemyCaughtDistance = 80.0f / 4;
         const float EnemyHysteresis = 15.0f;
 
+        // The thresholds for the next frame, each state widening its own range by half the
+        // hysteresis so that the state does not flicker at a boundary.
+        float Cdistance = EnemyChaseDistance;
+        float CAdistance = EnemyCaughtDistance;
+
         Random randAttack = new Random();
 
         public Vector2 Position { get { return position; } }
@@ -306,8 +311,6 @@ namespace EscapeHellPrison2
                         }
                         else
                         {
-                            float Cdistance = EnemyChaseDistance;
-                            float CAdistance = EnemyCaughtDistance;
                             // The distance includes the vertical gap, so a player on another floor
                             // can still trigger a chase.
                             float Playerdistance = Vector2.Distance(position, level.Player.Position);
@@ -325,18 +328,20 @@ namespace EscapeHellPrison2
                             switch (enemyState)
                             {
                                 case EnemyAiState.Wander:
-                                    Cdistance -= EnemyHysteresis / 2.0f;
+                                    Cdistance = EnemyChaseDistance - EnemyHysteresis / 2.0f;
                                     velocity = new Vector2((int)direction * MoveSpeed * elapsed, 0.0f);
                                     position = position + velocity;
                                     isattacking = false;
                                     break;
                                 case EnemyAiState.Chasing:
                                    
-                                    Cdistance += EnemyHysteresis / 2.0f;
-                                    CAdistance -= EnemyHysteresis / 2.0f;
+                                    Cdistance = EnemyChaseDistance + EnemyHysteresis / 2.0f;
+                                    CAdistance = EnemyCaughtDistance - EnemyHysteresis / 2.0f;
 
                                     
 
+                                   // One step a frame, in the direction the wall test above
+                                   // checked; the turn towards the player counts from the next.
                                    velocity = new Vector2((int)direction * ChaseSpeed * elapsed, 0.0f);
                                    position = position + velocity;
 
@@ -345,14 +350,11 @@ namespace EscapeHellPrison2
                                    else
                                        direction = FaceDirection.Left;
 
-                               
-                                       velocity = new Vector2((int)direction * MoveSpeed * elapsed, 0.0f);
-                                    position = position + velocity;
                                     isattacking = false;
                                     break;
                                 case EnemyAiState.Caught:
 
-                                    CAdistance += EnemyHysteresis / 2.0f;
+                                    CAdistance = EnemyCaughtDistance + EnemyHysteresis / 2.0f;
 
                                     // isattacking stays set until the player leaves caught range
                                     // and Wander or Chasing clears it. Draw has no case for Caught

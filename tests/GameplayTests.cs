@@ -350,6 +350,9 @@ namespace EscapeHellPrison2.Tests
                 Level level = LoadLevel("#........ #1....A.X #########");
                 Enemy enemy = level.enemies[0];
                 float x = enemy.Position.X;
+                Update(level);
+                // One chase step a frame, at 94 pixels a second.
+                Assert.Equal(x - 94 * (float)Frame.TotalSeconds, enemy.Position.X, 0.01f);
                 for (int i = 0; i < 240 && !enemy.IsAttacking; i++)
                     Update(level);
                 Assert.True(enemy.Position.X < x);
