@@ -752,11 +752,11 @@ namespace EscapeHellPrison2
             // The offset from the tile's horizontal centre uses the integer X. For example, with
             // 40-wide tiles and X = 95, it is 15 - 20 = -5.
             int difference = ((int)position.X % Tile.Width) - (Tile.Width / 2);
-            // Because && binds tighter than ||, the alignment limit only guards the first ladder
-            // check; a ladder found at Y - 1 passes however far off centre the player is.
-            if (Math.Abs(difference) <= LadderAlignment && level.GetTileCollisionBelowPlayer(new Vector2(level.Player.position.X, level.Player.position.Y + 1))
+            // The alignment limit guards both ladder checks, below the feet (Y + 1) and at them
+            // (Y - 1).
+            if (Math.Abs(difference) <= LadderAlignment && (level.GetTileCollisionBelowPlayer(new Vector2(level.Player.position.X, level.Player.position.Y + 1))
                 == TileCollision.Ladder || level.GetTileCollisionBelowPlayer(new Vector2(level.Player.position.X, level.Player.position.Y - 1))
-                == TileCollision.Ladder)
+                == TileCollision.Ladder))
             {
                 // On success the player is snapped onto the ladder centre, so this check also
                 // moves the player.
@@ -1061,14 +1061,13 @@ namespace EscapeHellPrison2
                 {
                     // A flip pressed in the air can fire when falling slower than 275
                     // upward-speed; numberOfFlips, reset on landing, caps these air flips at two.
-                    // This branch reads jumpTime, not flipTime.
                     if (velocityY > -275.0f && (!wasFliping) && numberOfFlips < 2)
                     {
                         // Calculates the velocity of the flip
                         velocityY =
                          FlipLaunchVelocity *
                            (0.5f - (float)
-                         (Math.Pow(jumpTime / MaxFlipTime, FlipControlPower)));
+                         (Math.Pow(flipTime / MaxFlipTime, FlipControlPower)));
                         flipTime += (float)gameTime.ElapsedGameTime.TotalSeconds;
 
                         numberOfFlips++;
@@ -1148,11 +1147,12 @@ namespace EscapeHellPrison2
         public void OnDamage()
         {
             // Damage is applied only while health is positive, so health can go negative by up to
-            // one hit. hitValue is the amount rolled during the previous hit state; the first hit
-            // uses 0.
+            // one hit. A new hit's amount is rolled and taken in the next Update; later calls
+            // during that hit take the same roll.
             if (mCurrentHealth > 0)
             {
-                mCurrentHealth -= hitValue;
+                if (SelectedDamageAnimation != null)
+                    mCurrentHealth -= hitValue;
                 playerState = PlayerState.hit;
                 GamePad.SetVibration(LogicalGamer.GetPlayerIndex(LogicalGamerIndex.One), 1, 0);
 
@@ -1266,6 +1266,7 @@ namespace EscapeHellPrison2
 
 
                         }
+                        mCurrentHealth -= hitValue;
                     }
 
                     sprite.PlayAnimation(SelectedDamageAnimation);
@@ -1322,7 +1323,7 @@ namespace EscapeHellPrison2
                             {
                                 // Any horizontal speed above 0.02 counts as walking; otherwise the
                                 // ladder-idle or idle pose is chosen, and a throwing pose is left
-                                // alone.
+                                // alone until its clip reaches frame 8.
                                 if (Math.Abs(Velocity.X) - 0.02f > 0)
                                     playerState = PlayerState.walking;
                                 else
@@ -1331,7 +1332,7 @@ namespace EscapeHellPrison2
                                         playerState = PlayerState.IdleLadder;
                                     else
                                     {
-                                        if (playerState != PlayerState.thowing)
+                                        if (playerState != PlayerState.thowing || sprite.IsPlaying(throwAnimation) == 8)
                                             playerState = PlayerState.idle;
                                     }
 

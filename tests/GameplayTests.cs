@@ -201,7 +201,9 @@ namespace EscapeHellPrison2.Tests
                 Update(level, 60);
                 Assert.Equal(ground, player.Position.Y);
 
-                for (int i = 0; i < 60 && level.GetTileCollisionBehindPlayer(player.Position) != TileCollision.Ladder; i++)
+                // Climbing starts within 12 pixels of the ladder's middle.
+                for (int i = 0; i < 60 && (level.GetTileCollisionBehindPlayer(player.Position) != TileCollision.Ladder ||
+                    Math.Abs((int)player.Position.X % Tile.Width - Tile.Width / 2) > 12); i++)
                     Stick(level, 1, 0, 1);
                 Stick(level, 0, 1, 20);
                 Assert.True(player.Position.Y < ground - 40);
