@@ -53,6 +53,12 @@ namespace EscapeHellPrison2
             base.LoadContent();
         }
 
+        public override void UnloadContent()
+        {
+            // The screen's own content manager goes with it, so each visit loads afresh.
+            content.Unload();
+        }
+
         public override void Update(GameTime gameTime, bool otherScreenHasFocus,
                                                            bool coveredByOtherScreen)
         {

@@ -37,8 +37,8 @@ namespace EscapeHellPrison2
          public readonly Color Color = Color.Yellow;
 
          /// <summary>
-         /// Each torch has its own clock-seeded Random, so torches created within the same tick
-         /// pick the same case.
+         /// Each torch has its own Random; .NET seeds each new one differently, so torches created
+         /// together still pick their cases independently.
          /// </summary>
          System.Random TorchFlame = new System.Random();
 
