@@ -155,6 +155,12 @@ namespace EscapeHellPrison2
             base.LoadContent();
         }
 
+        public override void UnloadContent()
+        {
+            // The screen's own content manager goes with it, so each visit loads afresh.
+            content.Unload();
+        }
+
         #endregion
 
         #region Update and Draw...
