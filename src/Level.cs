@@ -1043,13 +1043,13 @@ namespace EscapeHellPrison2
 
         private void OnEnemyDamage(Enemy enemy, int iWeapon)
         {
-            score += 20;
+            score += Enemy.DamageValue;
             enemy.OnDamaged(iWeapon);
         }
 
         private void OnEnemyKilled(Enemy enemy, Player killedBy)
         {
-            score += 100;
+            score += Enemy.KillValue;
             enemy.OnKilled(killedBy);
         }
 
@@ -1070,13 +1070,13 @@ namespace EscapeHellPrison2
 
         private void OnPowerSymbolCollected(Skull powerSymbol, Player collectedBy)
         {
-            score += 30;
+            score += Skull.PointValue;
             powerSymbol.OnCollected(collectedBy);
         }
         
         private void OnSpearCollected(Spear spear, Player collectedBy)
         {
-            score += 30;
+            score += Spear.PointValue;
             spear.OnCollected(collectedBy);
         }
 
@@ -1092,7 +1092,7 @@ namespace EscapeHellPrison2
         
         private void OnStarCollected(Star star, Player collectedBy)
         {
-            score += 30;
+            score += Star.PointValue;
             star.OnCollected(collectedBy);
         }
         
@@ -1103,7 +1103,7 @@ namespace EscapeHellPrison2
         
         private void OnBasketCollected(Basket basket, Player collectedBy)
         {
-            score += 30;
+            score += Basket.PointValue;
             basket.OnCollected(collectedBy);
         }
 

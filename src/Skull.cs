@@ -93,7 +93,7 @@ public bool IsPowerUp { get; private set; }
 
             // Bounce along a sine curve over time.
             // Include the X coordinate so that neighboring items are out of sync.
-            double t = gameTime.TotalGameTime.TotalSeconds * 3.0f + Position.X * BounceSync;
+            double t = gameTime.TotalGameTime.TotalSeconds * BounceRate + Position.X * BounceSync;
 
             // Amplitude is 0.18 of the texture height, so a 32-pixel texture bobs ±5.76 px. At 3
             // radians per second one cycle takes about 2.09 s.

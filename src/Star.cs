@@ -78,7 +78,7 @@ namespace EscapeHellPrison2
 
             // Bounce along a sine curve over time.
             // Include the X coordinate so that neighboring items are out of sync.
-            double t = gameTime.TotalGameTime.TotalSeconds * 3.0f + Position.X * BounceSync;
+            double t = gameTime.TotalGameTime.TotalSeconds * BounceRate + Position.X * BounceSync;
 
             // Amplitude is 0.02 of the texture height, so a 32-pixel texture bobs ±0.64 px.
             bounce = (float)Math.Sin(t) * BounceHeight * texture.Height;
