@@ -53,8 +53,7 @@ namespace EscapeHellPrison2
 
 
             // The backdrop is drawn at full brightness and does not fade with the transition.
-            spriteBatch.Draw(backgroundTexture, fullscreen,
-                             new Color(256,256,256));
+            spriteBatch.Draw(backgroundTexture, fullscreen, Color.White);
 
             spriteBatch.End();
         }

@@ -115,7 +115,7 @@ namespace EscapeHellPrison2
         public int IniitializeDamage()
         {
             // Next(3) returns 0, 1 or 2, one value for each case in LoadContent.
-            return (Damage.Next(3));
+            return Damage.Next(3);
         }
 
 

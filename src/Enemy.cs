@@ -262,7 +262,7 @@ namespace EscapeHellPrison2
             // holding the leading edge.
             float tileX = Position.X + (localBounds.Width / 2) * (int)direction;
 
-            int x = (int)Math.Floor((tileX / Tile.Width)) - (int)direction;
+            int x = (int)Math.Floor(tileX / Tile.Width) - (int)direction;
             int y = (int)Math.Floor(Position.Y / Tile.Height);
 
 
@@ -441,7 +441,7 @@ namespace EscapeHellPrison2
             }
 
             // Textures face left; a positive direction flips them to face right.
-            SpriteEffects effect = ((int)direction) > 0 ? SpriteEffects.FlipHorizontally : SpriteEffects.None;
+            SpriteEffects effect = (int)direction > 0 ? SpriteEffects.FlipHorizontally : SpriteEffects.None;
             sprite.Draw(gameTime, spriteBatch, Position, effect);
         }
     }

@@ -144,13 +144,13 @@ namespace EscapeHellPrison2
 
             // The text box's left edge sits 350 pixels left of the back-buffer centre, and its top
             // at the vertical centre. A 1280x720 buffer puts it at (290, 360), 500 by 400 in size.
-            Microsoft.Xna.Framework.Vector2 viewportSize = new Microsoft.Xna.Framework.Vector2();
-            viewportSize.X = ScreenManager.GraphicsDevice.PresentationParameters.BackBufferWidth / 2 - 350; 
-            viewportSize.Y = ScreenManager.GraphicsDevice.PresentationParameters.BackBufferHeight / 2;
+            Vector2 textPosition = new Vector2();
+            textPosition.X = ScreenManager.GraphicsDevice.PresentationParameters.BackBufferWidth / 2 - 350; 
+            textPosition.Y = ScreenManager.GraphicsDevice.PresentationParameters.BackBufferHeight / 2;
 
-            mInstruction = new TextBlock(new Rectangle((int)viewportSize.X, (int)viewportSize.Y, 500, 400), spriteFont, " Go through the different levels of hell prison; to escape.  The bull skull will drain your energy; and kill you, so don't touch it.  The human skull; is a power up for killing enemies. The power up ; does not last long, so don't waste any time.; The armour gives you more resistance to hits.; Look for a dragon that can be hidden anywhere ; and in anything.  To find any magical item hidden, ; you must break objects to find it, however some are; hidden traps that can also kill you; Once you have the dragon and offer it to the Buddha,; you move on to the next level.;");
+            mInstruction = new TextBlock(new Rectangle((int)textPosition.X, (int)textPosition.Y, 500, 400), spriteFont, " Go through the different levels of hell prison; to escape.  The bull skull will drain your energy; and kill you, so don't touch it.  The human skull; is a power up for killing enemies. The power up ; does not last long, so don't waste any time.; The armour gives you more resistance to hits.; Look for a dragon that can be hidden anywhere ; and in anything.  To find any magical item hidden, ; you must break objects to find it, however some are; hidden traps that can also kill you; Once you have the dragon and offer it to the Buddha,; you move on to the next level.;");
 
-            mStory = new TextBlock(new Rectangle((int)viewportSize.X, (int)viewportSize.Y, 500, 400), spriteFont, "A powerful demon named Zout sent Mara Venn, a Ninja ;warrior, to Hell Prison, in Hell.  You, as Mara, ;decide to escape and have your revenge.  First though, ;you have to get past the guards. When you were banished;to Hell Prison,  Buddha made sure to hide magical dragons;to help you escape.  These dragons could be hidden;in anything. You will need to find the dragon;in each level in order to pass through the doors; into the higher levels. Good luck to you!;");
+            mStory = new TextBlock(new Rectangle((int)textPosition.X, (int)textPosition.Y, 500, 400), spriteFont, "A powerful demon named Zout sent Mara Venn, a Ninja ;warrior, to Hell Prison, in Hell.  You, as Mara, ;decide to escape and have your revenge.  First though, ;you have to get past the guards. When you were banished;to Hell Prison,  Buddha made sure to hide magical dragons;to help you escape.  These dragons could be hidden;in anything. You will need to find the dragon;in each level in order to pass through the doors; into the higher levels. Good luck to you!;");
             
             base.LoadContent();
         }
@@ -204,7 +204,7 @@ namespace EscapeHellPrison2
             // The safe area and centre are read again every frame, so they follow viewport
             // changes.
             titleSafeArea = ScreenManager.GraphicsDevice.Viewport.TitleSafeArea;
-            hudLocation = new Vector2((float)titleSafeArea.X, (float)titleSafeArea.Y);
+            hudLocation = new Vector2(titleSafeArea.X, titleSafeArea.Y);
             center = new Vector2(titleSafeArea.X + titleSafeArea.Width / 2.0f,titleSafeArea.Y + titleSafeArea.Height / 2.0f);
 
             // This centres the controller image in the back buffer using integer halves. A 400x300
@@ -219,18 +219,18 @@ namespace EscapeHellPrison2
                 case ScreenInfoState.Controller:
                     // Both controller layers are drawn at the same spot, controller_1 first, in
                     // opaque white.
-                    spriteBatch.Draw(ControllerTexture_1, new Vector2(position.X, position.Y), new Color(1.0f, 1.0f, 1.0f, 1.0f));
-                    spriteBatch.Draw(ControllerTexture_0, new Vector2(position.X, position.Y), new Color(1.0f, 1.0f, 1.0f, 1.0f));
+                    spriteBatch.Draw(ControllerTexture_1, position, Color.White);
+                    spriteBatch.Draw(ControllerTexture_0, position, Color.White);
                     break;
                 case ScreenInfoState.Instructions:
                     mInstruction.Draw(spriteBatch);
                     // On this page the pad's left edge sits on the safe-area centre. On the story
                     // page below, the pad is centred on it.
-                    spriteBatch.Draw(ControllerPadTexture, new Vector2(center.X, hudLocation.Y), new Color(1.0f, 1.0f, 1.0f, 1.0f));
+                    spriteBatch.Draw(ControllerPadTexture, new Vector2(center.X, hudLocation.Y), Color.White);
                     break;
                 case ScreenInfoState.Story:
                     mStory.Draw(spriteBatch);
-                    spriteBatch.Draw(ControllerPadTexture, new Vector2(center.X - ControllerPadTexture.Width / 2, hudLocation.Y), new Color(1.0f, 1.0f, 1.0f, 1.0f));
+                    spriteBatch.Draw(ControllerPadTexture, new Vector2(center.X - ControllerPadTexture.Width / 2, hudLocation.Y), Color.White);
                     break;
             }
 

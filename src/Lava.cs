@@ -105,7 +105,7 @@ namespace EscapeHellPrison2
         public void Draw(GameTime gameTime, SpriteBatch spriteBatch)
         {
             // direction is never changed, so flames always draw unflipped.
-            SpriteEffects effect = ((int)direction) > 0 ? SpriteEffects.FlipHorizontally : SpriteEffects.None;
+            SpriteEffects effect = (int)direction > 0 ? SpriteEffects.FlipHorizontally : SpriteEffects.None;
             AnimationPlayer.Draw(gameTime, spriteBatch, basePosition, effect);
         }
 

@@ -151,15 +151,13 @@ namespace EscapeHellPrison2
             {
                 // Each level loads three layer textures named by index and level, e.g.
                 // "Backgrounds/Layer2_3" for level 3. All three must exist.
-                int segment = levelIndex;
-                backgroundlayers[i] = new Layer(Content, "Backgrounds/Layer" + i + "_" + segment, 1);
+                backgroundlayers[i] = new Layer(Content, "Backgrounds/Layer" + i + "_" + levelIndex, 1);
             }
 
             foregroundlayers = new Layer[3];
             for (int i = 0; i < foregroundlayers.Length; ++i)
             {
-                int segment = levelIndex;
-                foregroundlayers[i] = new Layer(Content, "Foreground/Layer" + i + "_" + segment, 1.0f);
+                foregroundlayers[i] = new Layer(Content, "Foreground/Layer" + i + "_" + levelIndex, 1.0f);
             }
 
             // Load shader effect

@@ -87,7 +87,7 @@ namespace EscapeHellPrison2
                     Texture2D backgroundTexture = ScreenManager.GetTexture("Images\\background");
                     Viewport viewport = ScreenManager.GraphicsDevice.Viewport;
                     Vector2 viewportSize = new Vector2(viewport.Width, viewport.Height);
-                    Vector2 textSize = font.MeasureString(("Loading..."));
+                    Vector2 textSize = font.MeasureString("Loading...");
                     Vector2 textPosition = (viewportSize - textSize) / 2;
                     // Text fades in with the transition: at TransitionAlpha 0.5 it is drawn at
                     // half strength.
@@ -99,7 +99,7 @@ namespace EscapeHellPrison2
                     spriteBatch.Begin();
                     spriteBatch.Draw(backgroundTexture, fullscreen,
                                      new Color(TransitionAlpha,TransitionAlpha,TransitionAlpha));
-                    spriteBatch.DrawString(font, ("Loading..."), textPosition, color);
+                    spriteBatch.DrawString(font, "Loading...", textPosition, color);
                     spriteBatch.End();
                     }
             }

@@ -336,7 +336,6 @@ namespace EscapeHellPrison2
             }
             playerState = PlayerState.idle;
             CurrentGamePadState = GamePad.GetState(PlayerIndex.One);
-            playerState = PlayerState.idle;
 
         }
         /// <summary>
@@ -899,7 +898,7 @@ namespace EscapeHellPrison2
                     // coordinates times Tile.Size) as the respawn point.
                     if (collision == TileCollision.Checkpoint)
                         // Save the nearest checkpoint.
-                        level.checkpoint = new Vector2((float)x, (float)y) * Tile.Size;
+                        level.checkpoint = new Vector2(x, y) * Tile.Size;
 
                     if (collision != TileCollision.Passable)
                     {
