@@ -91,12 +91,12 @@ namespace EscapeHellPrison2
         FaceDirection direction = FaceDirection.Left;
         Vector2 explode_barrel_pos = Vector2.Zero;
 
-        Vector2 object_orgin = Vector2.Zero;
+        Vector2 objectOrigin = Vector2.Zero;
 
         /// <summary>
         /// Chooses which of the three container kinds this instance uses.
         /// </summary>
-        Random Damage = new Random(); //Affects 3 different types of objects.
+        Random containerRandom = new Random(); //Affects 3 different types of objects.
 
 
         /// <summary>
@@ -112,10 +112,10 @@ namespace EscapeHellPrison2
         }
 
 
-        public int IniitializeDamage()
+        public int ChooseContainer()
         {
             // Next(3) returns 0, 1 or 2, one value for each case in LoadContent.
-            return Damage.Next(3);
+            return containerRandom.Next(3);
         }
 
 
@@ -128,7 +128,7 @@ namespace EscapeHellPrison2
 
             // Each case pairs a container texture with its matching non-looping breaking animation
             // at 0.2 per frame.
-            switch (IniitializeDamage())
+            switch (ChooseContainer())
             {
                 case 0:
                     TextureObject = Level.Content.Load<Texture2D>("Sprites\\Objects\\wooden_barrel");
@@ -154,7 +154,7 @@ namespace EscapeHellPrison2
             // Both origins are the centre of the container texture, and the dragon is drawn around
             // this same point.
             origin = new Vector2(TextureObject.Width / 2.0f, TextureObject.Height / 2.0f);
-            object_orgin = new Vector2(TextureObject.Width / 2.0f, TextureObject.Height / 2.0f);
+            objectOrigin = new Vector2(TextureObject.Width / 2.0f, TextureObject.Height / 2.0f);
             // Every instance starts closed.
             bShowChest = true;
         }
@@ -223,7 +223,7 @@ namespace EscapeHellPrison2
             if (bShowChest)
             {
                 spriteBatch.Draw(TextureObject, Position, null, Color, 0.0f,
-                    object_orgin, 1.0f, SpriteEffects.None, 0.0f);
+                    objectOrigin, 1.0f, SpriteEffects.None, 0.0f);
                 // Drawing a closed container clears HaveDragon on every frame it is drawn.
                 level.Player.HaveDragon = false;
             }

@@ -90,8 +90,8 @@ namespace EscapeHellPrison2
 
         // The thresholds for the next frame, each state widening its own range by half the
         // hysteresis so that the state does not flicker at a boundary.
-        float Cdistance = EnemyChaseDistance;
-        float CAdistance = EnemyCaughtDistance;
+        float chaseDistance = EnemyChaseDistance;
+        float caughtDistance = EnemyCaughtDistance;
 
         Random randAttack = new Random();
 
@@ -313,10 +313,10 @@ namespace EscapeHellPrison2
                         {
                             // The distance includes the vertical gap, so a player on another floor
                             // can still trigger a chase.
-                            float Playerdistance = Vector2.Distance(position, level.Player.Position);
-                            if (Playerdistance > Cdistance)
+                            float playerDistance = Vector2.Distance(position, level.Player.Position);
+                            if (playerDistance > chaseDistance)
                                 enemyState = EnemyAiState.Wander;
-                            else if (Playerdistance > CAdistance)
+                            else if (playerDistance > caughtDistance)
                                 enemyState = EnemyAiState.Chasing;
                             else
                                 enemyState = EnemyAiState.Caught;
@@ -328,15 +328,15 @@ namespace EscapeHellPrison2
                             switch (enemyState)
                             {
                                 case EnemyAiState.Wander:
-                                    Cdistance = EnemyChaseDistance - EnemyHysteresis / 2.0f;
+                                    chaseDistance = EnemyChaseDistance - EnemyHysteresis / 2.0f;
                                     velocity = new Vector2((int)direction * MoveSpeed * elapsed, 0.0f);
                                     position = position + velocity;
                                     isattacking = false;
                                     break;
                                 case EnemyAiState.Chasing:
                                    
-                                    Cdistance = EnemyChaseDistance + EnemyHysteresis / 2.0f;
-                                    CAdistance = EnemyCaughtDistance - EnemyHysteresis / 2.0f;
+                                    chaseDistance = EnemyChaseDistance + EnemyHysteresis / 2.0f;
+                                    caughtDistance = EnemyCaughtDistance - EnemyHysteresis / 2.0f;
 
                                     
 
@@ -354,7 +354,7 @@ namespace EscapeHellPrison2
                                     break;
                                 case EnemyAiState.Caught:
 
-                                    CAdistance = EnemyCaughtDistance + EnemyHysteresis / 2.0f;
+                                    caughtDistance = EnemyCaughtDistance + EnemyHysteresis / 2.0f;
 
                                     // isattacking stays set until the player leaves caught range
                                     // and Wander or Chasing clears it. Draw has no case for Caught

@@ -29,7 +29,7 @@ namespace EscapeHellPrison2
         private static readonly Point InvalidPosition = new Point(-1, -1);
         private Vector2 start;
         public Vector2 checkpoint;
-        private string checkpoints;
+        private string varietyTileName;
         private Point exit = InvalidPosition;
         const int PointsPerSecond = 5;
 
@@ -377,11 +377,11 @@ namespace EscapeHellPrison2
 
                 //Movable
                  case 'M':
-                    return LoadMovableTile(x, y, TileCollision.Platform,checkpoints);
+                    return LoadMovableTile(x, y, TileCollision.Platform,varietyTileName);
 
                  //Checkpoint
                  case 'p':
-                     return LoadTile(checkpoints, TileCollision.Checkpoint);
+                     return LoadTile(varietyTileName, TileCollision.Checkpoint);
 
                 // Unknown tile type character
                 default:
@@ -504,7 +504,7 @@ namespace EscapeHellPrison2
             // "BlockA0". 'M' and 'p' tiles take their texture from it. They therefore look like
             // the last variety tile read before them in row order, so a variety tile must come
             // earlier in the file.
-            checkpoints = baseName + 0;
+            varietyTileName = baseName + 0;
             return LoadTile(baseName + index, collision);
         }
 
@@ -1124,7 +1124,7 @@ namespace EscapeHellPrison2
         /// </summary>
         static int language = 0;
 
-        public static int Launguage
+        public static int Language
         {
             get { return language; }
         }

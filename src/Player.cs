@@ -126,11 +126,11 @@ namespace EscapeHellPrison2
         GamePadState PreviousGamePadState;
         private const float MaxPowerUpTime = 6.0f;
         private SpriteEffects flip = SpriteEffects.None;
-        private double mdblLastTpress = 0;
+        private double mdblLastThrowTime = 0;
         Random randDamage = new Random();
         private GameObject arm;
-        private GameObject[] thowingStars;
-        private GameObject[] thowingAxe;
+        private GameObject[] throwingStars;
+        private GameObject[] throwingAxes;
         private GameTime mgameTime;
         private readonly Color[] poweredUpColors = new Color[] {
             Color.Red, Color.Blue, Color.Orange, Color.Yellow };
@@ -323,16 +323,16 @@ namespace EscapeHellPrison2
             localBoundsCombat = new Rectangle(left, top, width, height);
             // LadderAlignment doubles as the pool size here, so at most 12 stars can be in flight
             // at once; a throw with every slot alive does nothing and keeps the ammo count.
-            thowingStars = new GameObject[LadderAlignment];
+            throwingStars = new GameObject[LadderAlignment];
             for (int i = 0; i < LadderAlignment; ++i)
             {
-                thowingStars[i] = new GameObject(Level.Content.Load<Texture2D>("Sprites/Objects/Star"));
+                throwingStars[i] = new GameObject(Level.Content.Load<Texture2D>("Sprites/Objects/Star"));
             }
             // The axe pool shares the same size of 12 slots as the star pool.
-            thowingAxe = new GameObject[LadderAlignment];
+            throwingAxes = new GameObject[LadderAlignment];
             for (int i = 0; i < LadderAlignment; ++i)
             {
-                thowingAxe[i] = new GameObject(Level.Content.Load<Texture2D>("Sprites/Objects/axe"));
+                throwingAxes[i] = new GameObject(Level.Content.Load<Texture2D>("Sprites/Objects/axe"));
             }
             playerState = PlayerState.idle;
             CurrentGamePadState = GamePad.GetState(PlayerIndex.One);
@@ -346,14 +346,14 @@ namespace EscapeHellPrison2
         {
             if (m_iAxe > 0)
             {
-                foreach (GameObject starGO in thowingAxe)
+                foreach (GameObject axeGO in throwingAxes)
                 {
-                    if (!starGO.alive)
+                    if (!axeGO.alive)
                     {
                         m_iAxe--;
 
                         AudioManager.PlaySound("Shuriken");
-                        starGO.alive = true;
+                        axeGO.alive = true;
                         // When facing right the throw direction is the arm angle minus a quarter
                         // turn; the axe starts 42 units from the arm pivot along that direction
                         // and moves 15 units per update.
@@ -361,8 +361,8 @@ namespace EscapeHellPrison2
                         {
                             float cos = (float)Math.Cos(arm.rotation - MathHelper.PiOver2);
                             float sin = (float)Math.Sin(arm.rotation - MathHelper.PiOver2);
-                            starGO.position = new Vector2(arm.position.X + 42 * cos, arm.position.Y + 42 * sin);
-                            starGO.velocity = new Vector2(
+                            axeGO.position = new Vector2(arm.position.X + 42 * cos, arm.position.Y + 42 * sin);
+                            axeGO.velocity = new Vector2(
                                (float)Math.Cos(arm.rotation - MathHelper.PiOver2),
                                (float)Math.Sin(arm.rotation - MathHelper.PiOver2)) * 15;
                         }
@@ -372,8 +372,8 @@ namespace EscapeHellPrison2
                             // leaves on the other side of the arm.
                             float cos = (float)Math.Cos(arm.rotation + MathHelper.PiOver2);
                             float sin = (float)Math.Sin(arm.rotation + MathHelper.PiOver2);
-                            starGO.position = new Vector2(arm.position.X - 42 * cos, arm.position.Y - 42 * sin);
-                            starGO.velocity = new Vector2(-cos, -sin) * 15;
+                            axeGO.position = new Vector2(arm.position.X - 42 * cos, arm.position.Y - 42 * sin);
+                            axeGO.velocity = new Vector2(-cos, -sin) * 15;
                         }
                         break;
                     }
@@ -393,7 +393,7 @@ namespace EscapeHellPrison2
 
                 // The break after a launch is what limits this to one star per call; without it
                 // every idle slot would fire in the same frame.
-                foreach (GameObject starGO in thowingStars)
+                foreach (GameObject starGO in throwingStars)
                 {
                     if (!starGO.alive)
                     {
@@ -430,7 +430,7 @@ namespace EscapeHellPrison2
         private void UpdateStars()
         {
 
-            foreach (GameObject starGO in thowingStars)
+            foreach (GameObject starGO in throwingStars)
             {
                 if (starGO.alive)
                 {
@@ -510,11 +510,11 @@ namespace EscapeHellPrison2
         private void UpdateAxe()
         {
 
-            foreach (GameObject starGO in thowingAxe)
+            foreach (GameObject axeGO in throwingAxes)
             {
-                if (starGO.alive)
+                if (axeGO.alive)
                 {
-                    starGO.position += starGO.velocity;
+                    axeGO.position += axeGO.velocity;
                     playerState = PlayerState.thowing;
                     AudioManager.PlaySound("Shuriken");
 
@@ -525,28 +525,28 @@ namespace EscapeHellPrison2
                                                              (int)level.Player.Position.X + 1920,
                                                               1080);
 
-                    if (!screenRectangle.Contains(new Point((int)starGO.position.X, (int)starGO.position.Y)))
+                    if (!screenRectangle.Contains(new Point((int)axeGO.position.X, (int)axeGO.position.Y)))
                     {
-                        starGO.alive = false;
+                        axeGO.alive = false;
                     }
                     else
                     {
-                        Rectangle starrectangle = new Rectangle((int)starGO.position.X - starGO.sprite.Width * 2,
-                                                          (int)starGO.position.Y - starGO.sprite.Height * 2,
-                                                           starGO.sprite.Width * 4,
-                                                           starGO.sprite.Height * 4);
+                        Rectangle axeRectangle = new Rectangle((int)axeGO.position.X - axeGO.sprite.Width * 2,
+                                                          (int)axeGO.position.Y - axeGO.sprite.Height * 2,
+                                                           axeGO.sprite.Width * 4,
+                                                           axeGO.sprite.Height * 4);
 
                         foreach (Enemy enemy in level.enemies)
                         {
                             if (enemy.EnemyHealth > 0)
                             {
-                                if (starrectangle.Intersects(enemy.BoundingRectangle))
+                                if (axeRectangle.Intersects(enemy.BoundingRectangle))
                                 {
 
                                     enemy.OnDamaged(level.Player.SelectedThrowWeapon);
                                     AudioManager.PlaySound("HitWood");
 
-                                    starGO.alive = false;
+                                    axeGO.alive = false;
 
                                 }
 
@@ -693,9 +693,9 @@ namespace EscapeHellPrison2
             {
                 // A throw is allowed at most every 400 ms of game time while the right stick is
                 // held more than 0.75 sideways.
-                if (mgameTime.TotalGameTime.TotalMilliseconds - mdblLastTpress > 400)
+                if (mgameTime.TotalGameTime.TotalMilliseconds - mdblLastThrowTime > 400)
                 {
-                    mdblLastTpress = mgameTime.TotalGameTime.TotalMilliseconds;
+                    mdblLastThrowTime = mgameTime.TotalGameTime.TotalMilliseconds;
                     if (iSelectThrowWeapon == 0)
                     {
                         level.Player.ShootStars();
@@ -1461,14 +1461,14 @@ namespace EscapeHellPrison2
             else if (Velocity.X < 0)
                 flip = SpriteEffects.None;
 
-            foreach (GameObject starGO in thowingStars)
+            foreach (GameObject starGO in throwingStars)
             {
                 if (starGO.alive)
                 {
                     spriteBatch.Draw(starGO.sprite, starGO.position, Color.White);
                 }
             }
-            foreach (GameObject axeGO in thowingAxe)
+            foreach (GameObject axeGO in throwingAxes)
             {
                 if (axeGO.alive)
                 {
